@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "GroundObstacleSpawnInfoAsset", menuName = "Ralratra/GroundObstacleSpawnInfo")]
+public class GroundObstacleSpawnInfoAsset : SpawnInfoAsset
+{
+}

@@ -1,0 +1,26 @@
+public class HeartBonusController : BonusControllerBase
+{
+	public HeartBonusController()
+	{
+		BonusType = BonusType.Heart;
+	}
+
+	/// <summary>
+	/// A heart can only be collected while the player has fewer than 3 lives.
+	/// </summary>
+	public override bool CheckCollectCondition()
+	{
+		return playerController.PlayerLivesController.Lives.Value < 3;
+	}
+
+	public override void OnBecomeActive()
+	{
+		PlayPickupSound();
+		playerController.PlayerLivesController.Lives.Value++;
+	}
+
+	protected override void PlayPickupSound()
+	{
+		SoundFxManager.Instance.PlayPlayerHearthPickup(1);
+	}
+}

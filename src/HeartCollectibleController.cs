@@ -1,0 +1,7 @@
+public class HeartCollectibleController : BonusCollectibleBase
+{
+	public HeartCollectibleController()
+	{
+		BonusType = BonusType.Heart;
+	}
+}

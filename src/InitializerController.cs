@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class InitializerController : MonoBehaviour
+{
+    void Awake()
+    {
+        SceneManager.LoadScene("LoadingScene");
+    }
+}

@@ -1,0 +1,7 @@
+public class MagnetCollectibleController : BonusCollectibleBase
+{
+	public MagnetCollectibleController()
+	{
+		BonusType = BonusType.Magnet;
+	}
+}

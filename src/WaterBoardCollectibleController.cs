@@ -1,0 +1,7 @@
+public class WaterBoardCollectibleController : BonusCollectibleBase
+{
+	public WaterBoardCollectibleController()
+	{
+		BonusType = BonusType.WaterBoard;
+	}
+}
