@@ -70,6 +70,7 @@ public class UnityAdManager : CustomMonoBehaviour
         interstitialShowOptions.resultCallback = showResult => InterstitialAdHandler(interstitialPlacementID, showResult);
         IsInterstitialAdPlaying = true;
         Advertisement.Show(interstitialPlacementID, interstitialShowOptions);
+        StartCoroutine(WaitForAdCoroutine());
     }
 
     /// <summary>Displays a rewarded ad on the screen.</summary>

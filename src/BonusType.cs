@@ -1,0 +1,7 @@
+public enum BonusType
+{
+    Heart,
+    Magnet,
+    WaterBoard,
+    BubbleShield
+}

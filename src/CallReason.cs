@@ -1,0 +1,7 @@
+public enum CallReason
+{
+    None,
+    NewGame,
+    Die,
+    GetDamage
+}

@@ -1,0 +1,5 @@
+public enum LeaderboardState
+{
+    Friends,
+    All
+}

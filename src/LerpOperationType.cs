@@ -1,0 +1,5 @@
+public enum LerpOperationType
+{
+    Incremental,
+    Decremental
+}

@@ -1,0 +1,11 @@
+public enum Menu
+{
+    None,
+    Main,
+    Options,
+    Shop,
+    InGame,
+    Score,
+    Achievements,
+    Leaderboard
+}

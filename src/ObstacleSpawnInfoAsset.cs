@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "ObstacleSpawnInfoAsset", menuName = "Ralratra/ObstacleSpawnInfo")]
+public class ObstacleSpawnInfoAsset : SpawnInfoAsset
+{
+}

@@ -1,0 +1,6 @@
+public enum PlayableCharacter
+{
+    Alesta,
+    Deniz,
+    Mavi
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// All behaviour comes from SizeBasedSpawner.
+public class UnderWaterBackgroundSpawner : SizeBasedSpawner
+{
+}
