@@ -47,7 +47,7 @@ namespace UnityEngine
         }
     }
 
-    internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnTriggerEnter2D, OnTriggerExit2D, OnTriggerStay2D, OnCollisionEnter2D, OnCollisionExit2D }
+    internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnTriggerEnter2D, OnTriggerExit2D }
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -73,11 +73,13 @@ namespace UnityEngine
     {
         public float orthographicSize = 5, aspect = 16f / 9f;
         public Color backgroundColor = Color.black;
+        static Camera cached;
         public static Camera main
         {
             get
             {
-                foreach (var c in Engine.live) if (c is Camera cam && cam.isActiveAndEnabled && cam.CompareTag("MainCamera")) return cam;
+                if (cached != null && cached.isActiveAndEnabled && cached.CompareTag("MainCamera")) return cached;
+                foreach (var c in Engine.live) if (c is Camera cam && cam.isActiveAndEnabled && cam.CompareTag("MainCamera")) return cached = cam;
                 return null;
             }
         }
