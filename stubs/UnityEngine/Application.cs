@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Application, Cursor, Screen and PlayerPrefs (a text file under persistentDataPath) (stubs/UnityEngine).
+// Stand-in for the Unity engine's Application, Cursor and PlayerPrefs (a text file under persistentDataPath) (stubs/UnityEngine).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

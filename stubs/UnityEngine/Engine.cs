@@ -43,11 +43,13 @@ namespace UnityEngine
         {
             Time.Advance();
             ForEach<MonoBehaviour>(m => { if (m.awoken && !m.started && m.isActiveAndEnabled) { m.started = true; Call(m, Msg.Start); } });
-            if (Time.timeScale > 0)
+            // Fixed steps of 1/60 s of game time: one a frame at timeScale 1, none while time stands still.
+            for (Time.inFixed = true; Time.fixedDue + Time.Eps >= FrameTime; Time.fixedDue -= FrameTime)
             {
                 ForEach<MonoBehaviour>(m => { if (m.started && m.isActiveAndEnabled) Call(m, Msg.FixedUpdate); });
                 Physics2D.Step();
             }
+            Time.inFixed = false;
             ForEach<MonoBehaviour>(m => { if (m.started && m.isActiveAndEnabled) Call(m, Msg.Update); });
             Advertisements.Advertisement.Tick();
             Resume(0);
@@ -429,23 +431,27 @@ namespace UnityEngine
     {
         internal const float Eps = 1e-4f;
         static double t, ut;
+        internal static float fixedDue;
+        internal static bool inFixed;
+        static float dt;
         public static float time => (float)t;
         public static float unscaledTime => (float)ut;
         public static float realtimeSinceStartup => (float)ut;
-        public static float deltaTime { get; private set; }
+        public static float deltaTime => inFixed ? Engine.FrameTime : dt;
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get => Engine.FrameTime * timeScale; set { } }
+        public static float fixedDeltaTime { get => Engine.FrameTime; set { } }
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         internal static void Advance()
         {
             frameCount++;
-            deltaTime = Engine.FrameTime * timeScale;
+            dt = Engine.FrameTime * timeScale;
             unscaledDeltaTime = Engine.FrameTime;
-            t += deltaTime;
+            t += dt;
+            fixedDue += dt;
             ut += Engine.FrameTime;
         }
-        internal static void ResetClock() { t = ut = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void ResetClock() { t = ut = 0; dt = unscaledDeltaTime = fixedDue = 0; frameCount = 0; timeScale = 1; }
     }
 
     public static class Debug
