@@ -62,14 +62,18 @@ public static class HostGame
 
     static Component ButtonOf(GameObject go) => (Component)go.GetComponent<TouchButton>() ?? go.GetComponent<Button>();
 
+    // "NAME N" taps the Nth active button of that name (as `screen` lists them), e.g. one shop item.
     public static string Tap(string name)
     {
+        int at = name.LastIndexOf(' '), n = 0;
+        if (at > 0 && int.TryParse(name.Substring(at + 1), out n)) name = name.Substring(0, at);
         var buttons = Engine.Roots.SelectMany(r => Walk(r.transform))
             .Where(t => Bare(t.name) == name && t.gameObject.activeInHierarchy && ButtonOf(t.gameObject))
             .Select(t => ButtonOf(t.gameObject)).ToList();
         if (buttons.Count == 0) return "no active button named " + name;
-        var button = buttons.FirstOrDefault(Interactable);
-        if (!button) return name + " is not interactable";
+        var button = n > 0 ? buttons.ElementAtOrDefault(n - 1) : buttons.FirstOrDefault(Interactable);
+        if (n > buttons.Count) return "no button " + n + " named " + name;
+        if (!button || !Interactable(button)) return name + " is not interactable";
         try
         {
             if (button is TouchButton touch) touch.Tap();
