@@ -10,10 +10,23 @@ public class SoundTrackManager : CustomMonoBehaviour
     [SerializeField]
     private AudioClip mainMenuTheme;
 
+    private List<AudioClip> soundTracks;
+
     /// <summary>
-    /// Set by the theme in play.
+    /// Set by the theme in play; while a run's music plays, a new theme switches to its tracks.
     /// </summary>
-    public List<AudioClip> inGameSoundTracks;
+    public List<AudioClip> inGameSoundTracks
+    {
+        get { return soundTracks; }
+        set
+        {
+            soundTracks = value;
+            if (audioSource.clip != mainMenuTheme)
+            {
+                PlaySceneMainTheme();
+            }
+        }
+    }
 
     private static SoundTrackManager instance;
 
