@@ -93,13 +93,6 @@ public class HudController : CustomMonoBehaviour
 
     public void OnPauseButtonTapped()
     {
-        // Pausing is refused while the player is dead, so the game over dialog cannot be left
-        // open behind the pause menu.
-        if (GameManager.Instance.CurrentGameState.Value == GameState.GameOver)
-        {
-            return;
-        }
-
         SoundFxManager.Instance.PlayButtonTap();
 
         Time.timeScale = 0f;
