@@ -26,7 +26,7 @@ static class Assets
     static readonly (string field, float length)[] effects =
     {
         ("buttonTap", 0.2f), ("achievementUnlocked", 1.5f), ("shopItemBought", 1f), ("crabAttack", 0.5f),
-        ("increaseBonusMultiplier", 0.8f), ("playerCoinPickup", 0.3f), ("playerDied", 2.5f), ("playerGetDamage", 0.5f),
+        ("increaseBonusMultiplier", 0.8f), ("playerCoinPickup", 0.3f), ("playerDied", 10f), ("playerGetDamage", 0.5f),
         ("playerHearthPickup", 0.6f), ("playerWaterBoardDown", 0.8f), ("pufferfishInflate", 0.7f), ("steamShipHorn", 2f)
     };
 
