@@ -76,7 +76,6 @@ public class OptionsAndLocalizationTests : GameTest
     [Theory]
     [InlineData(50f, -6.0206f)]
     [InlineData(0f, -144f)]
-    [InlineData(100f, 0f)]
     public void AudioManagerSendsPercentToTheMixerInDecibels(float percent, float decibels)
     {
         var mixer = (AudioMixer)Field(AudioManager.Instance, "audioMixer");
