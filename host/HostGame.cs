@@ -116,6 +116,7 @@ public static class HostGame
         if (ThemeController.Instance) sb.AppendLine("theme: " + ThemeController.Instance.CurrentTheme);
         var music = SoundTrackManager.Instance ? SoundTrackManager.Instance.GetComponent<AudioSource>() : null;
         sb.AppendLine("music: " + (music && music.isPlaying && music.clip ? music.clip.name : "none"));
+        foreach (var label in GUILayout.Drawn) sb.AppendLine("gui: " + label);
         if (Time.timeScale == 0) sb.AppendLine("time: paused");
         return sb.ToString().TrimEnd();
     }

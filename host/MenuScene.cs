@@ -27,6 +27,7 @@ static partial class Scenes
         var gm = root.Add<GameManager>();
         gm.playableCharacterInfos = Assets.Characters;
         root.Add<GamePlayObserver>();
+        root.Add<FpsDisplayController>();
 
         var cam = Go("Main Camera", root.transform, 0, 0, "MainCamera");
         cam.transform.localPosition = new Vector3(0, 0, -10);

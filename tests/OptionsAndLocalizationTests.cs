@@ -194,17 +194,17 @@ public class OptionsAndLocalizationTests : GameTest
     [Fact]
     public void FpsDisplayAveragesFramesWhileOnAndDropsItsSamplesWhenOff()
     {
-        var fps = Make<FpsDisplayController>();
-        Run("wait 1");
+        var fps = FpsDisplayController.Instance;
         Assert.True(fps.ShowFPS);
-        Assert.Equal(60f.ToString("F1"), Field(fps, "fpsText"));
+        Assert.Contains("gui: " + 60f.ToString("F1"), Screen);
         var samples = (Queue<float>)Field(fps, "queue");
-        Assert.Equal(60, samples.Count);
         fps.ShowFPS = false;
         Run("wait 0.1");
         Assert.Empty(samples);
+        Assert.DoesNotContain("gui:", Screen);
         fps.ShowFPS = true;
-        Run("wait 0.1");
-        Assert.Equal(6, samples.Count);
+        Run("tap PlayButton", "wait 1");
+        Assert.Equal(60, samples.Count);
+        Assert.Contains("gui: " + 60f.ToString("F1"), Screen);
     }
 }

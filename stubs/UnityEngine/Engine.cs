@@ -57,6 +57,8 @@ namespace UnityEngine
             ForEach<Animator>(a => { if (a.isActiveAndEnabled) a.Tick(); });
             ForEach<MonoBehaviour>(m => { if (m.started && m.isActiveAndEnabled) Call(m, Msg.LateUpdate); });
             Guard(LateUpdated);
+            GUILayout.drawn.Clear();
+            ForEach<MonoBehaviour>(m => { if (m.started && m.isActiveAndEnabled) Call(m, Msg.OnGUI); });
             Resume(1);
             var due = doomed.FindAll(d => d.time <= Time.time + Time.Eps);
             doomed.RemoveAll(d => d.time <= Time.time + Time.Eps);
@@ -81,6 +83,7 @@ namespace UnityEngine
             active = default;
             Time.ResetClock();
             Physics2D.contacts.Clear();
+            GUILayout.drawn.Clear();
             PlayerPrefs.Forget();
             SceneManager.Clear();
             Social.Forget();

@@ -47,7 +47,7 @@ namespace UnityEngine
         }
     }
 
-    internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnTriggerEnter2D, OnTriggerExit2D }
+    internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit, OnTriggerEnter2D, OnTriggerExit2D, OnGUI }
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's renderers, sprites, camera, particle systems, GUI and gizmos; nothing is drawn (stubs/UnityEngine).
+// Stand-in for the Unity engine's renderers, sprites, camera, particle systems, GUI and gizmos; nothing is drawn, GUI labels are recorded (stubs/UnityEngine).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -126,8 +127,11 @@ namespace UnityEngine
     public sealed class GUILayoutOption { }
     public static class GUILayout
     {
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        internal static readonly List<string> drawn = new List<string>();
+        // The labels drawn in the last frame's OnGUI calls.
+        public static IReadOnlyList<string> Drawn => drawn;
+        public static void Label(string text, params GUILayoutOption[] options) => drawn.Add(text);
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => drawn.Add(text);
     }
 
     public static class Gizmos
