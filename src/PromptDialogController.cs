@@ -113,10 +113,15 @@ public class PromptDialogController : CustomMonoBehaviour
     {
         SoundFxManager.Instance.PlayButtonTap();
 
+        // Hide clears the callbacks first, so every callback fires at most once per Show, and
+        // one that shows a follow-up dialog is not hidden or cleared afterwards.
+        var positiveAction = this.positiveAction;
+        var postAction = this.postAction;
+        Hide();
+
         if (positiveAction != null)
         {
-            // The chosen action runs before postAction, and Hide clears both afterwards, so every
-            // callback fires at most once per Show.
+            // The chosen action runs before postAction.
             positiveAction.Invoke();
         }
 
@@ -124,13 +129,15 @@ public class PromptDialogController : CustomMonoBehaviour
         {
             postAction.Invoke();
         }
-
-        Hide();
     }
 
     private void OnNegativeButtonUp()
     {
         SoundFxManager.Instance.PlayButtonTap();
+
+        var negativeAction = this.negativeAction;
+        var postAction = this.postAction;
+        Hide();
 
         if (negativeAction != null)
         {
@@ -141,19 +148,18 @@ public class PromptDialogController : CustomMonoBehaviour
         {
             postAction.Invoke();
         }
-
-        Hide();
     }
 
     private void OnInformationButtonUp()
     {
         SoundFxManager.Instance.PlayButtonTap();
 
+        var postAction = this.postAction;
+        Hide();
+
         if (postAction != null)
         {
             postAction.Invoke();
         }
-
-        Hide();
     }
 }

@@ -119,6 +119,25 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void ADialogShownFromAnAnswerStaysUntilItIsAnsweredItself()
+    {
+        var dialog = PromptDialogController.Instance;
+        int done = 0;
+        dialog.Show("Sure?", DialogType.Question, () => dialog.Show("Bought", DialogType.Information, null, null, () => done++));
+        Run("tap YesButton");
+        Assert.Equal("MessageText: Bought", Line("MessageText"));
+        Assert.Equal(0, done);
+        Run("tap OkButton");
+        Assert.Empty(Lines("MessageText"));
+        Assert.Equal(1, done);
+
+        dialog.Show("Sure?", DialogType.Question, null, () => dialog.Show("Kept", DialogType.Information));
+        Run("tap NoButton");
+        Assert.Equal("MessageText: Kept", Line("MessageText"));
+        Assert.Equal("[OkButton] OK", Line("[OkButton]"));
+    }
+
+    [Fact]
     public void CostumesFollowTheShownCharacterAndSellOnlyOnceItIsOwned()
     {
         OpenShop(5000);
