@@ -40,9 +40,7 @@ public class ScrollAnimationControllerSciFi : ScrollAnimationController
         StartCoroutine(LerpCoroutine(t =>
         {
             spriteRenderer.color = Color.Lerp(opaqueColor, transparentColor, t);
-        }, null, null, false, duration));
-
-        spriteRenderer.enabled = false;
+        }, () => spriteRenderer.enabled = false, null, false, duration));
     }
 
     private float CalculateDuration(bool noFade)

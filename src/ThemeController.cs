@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public enum Theme
@@ -250,8 +251,9 @@ public class ThemeController : CustomMonoBehaviour
 
     private IEnumerator CrossFadeColorCoroutine(List<SpriteRenderer> spriteRenderers, Sprite spritToSwitch, float duration)
     {
-        var sourceSpriteRenderer = spriteRenderers.Find(x => x.gameObject.activeSelf);
-        var targetSpriteRenderer = spriteRenderers.Find(x => !x.gameObject.activeSelf);
+        // A fade stopped halfway leaves both renderers active: the more opaque one fades out.
+        var sourceSpriteRenderer = spriteRenderers.Where(x => x.gameObject.activeSelf).OrderByDescending(x => x.color.a).First();
+        var targetSpriteRenderer = spriteRenderers.Find(x => x != sourceSpriteRenderer);
         targetSpriteRenderer.gameObject.SetActive(true);
         targetSpriteRenderer.sprite = spritToSwitch;
         yield return LerpCoroutine(t =>

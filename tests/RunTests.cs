@@ -207,8 +207,8 @@ public class RunTests : GameTest
             Assert.Equal(new SpawnInfoAsset[] { info.obstacles, info.groundObstacles, info.ships },
                 new[] { ObstacleManager.Instance.spawnInfoAsset, GroundObstacleSpawner.Instance.spawnInfoAsset, ShipSpawnerController.Instance.spawnInfoAsset });
             Assert.Contains("music: " + theme + " Theme", Screen);
-            Assert.Equal(theme == Theme.SciFi, overlay.enabled);
             Play("wait 5");
+            Assert.Equal(theme == Theme.SciFi, overlay.enabled);
             Assert.Equal(1f, Skies.Single().color.a);
         }
         Assert.Equal(new[] { Theme.Islands, Theme.Jungle, Theme.Pirates, Theme.SciFi }, picked.Take(4).OrderBy(t => t));
@@ -221,6 +221,13 @@ public class RunTests : GameTest
             Assert.Equal(cycle[i % cycle.Length], themes.CurrentTheme);
             Assert.Same(themes.ThemeInfoAsset.backgroundGradient, Skies.Single().sprite);
         }
+
+        GamePlayObserver.Instance.DistanceTravelled.Value += 1000;
+        Play("wait 0.5");
+        Assert.Equal(2, Skies.Count);
+        themes.CycleTheme();
+        Assert.Same(themes.ThemeInfoAsset.backgroundGradient, Skies.Single().sprite);
+        Assert.Equal(1f, Skies.Single().color.a);
     }
 
     [Fact]
