@@ -95,13 +95,18 @@ public class UnityAdManager : CustomMonoBehaviour
     {
         if (placementID == rewardedAdPlacementID)
         {
-            // Only a full view grants the reward. Skipped or failed results invoke nothing.
+            // Only a full view grants the reward. Every result, skipped or failed too, is handled.
             if (result == ShowResult.Finished)
             {
                 if (RewardedAdRewardedAction != null)
                 {
                     RewardedAdRewardedAction();
                 }
+            }
+
+            if (RewardedAdHandledAction != null)
+            {
+                RewardedAdHandledAction();
             }
         }
     }

@@ -116,12 +116,16 @@ public class ScorePauseSaveTests : GameTest
         Observer.CoinsCollectedInSession.Value = 10;
         Die(3.3f);
         Assert.Contains("time: paused", Screen);
+        int handled = 0;
+        UnityAdManager.Instance.RewardedAdHandledAction = () => handled++;
         Run("tap GiveUpButton", "wait 0.2", "tap RewardedAdButton", "wait 0.2");
         Assert.True(RewardButtonOn);
+        Assert.Equal(0, handled);
         Run("wait 2");
         Assert.Equal(1f, Time.timeScale);
         Run("tap RewardedAdButton", "wait 2.5", "tap OkButton", "wait 0.5");
         Assert.Contains("CoinText: 20\n", Screen);
+        Assert.Equal(1, handled);
     }
 
     [Fact]
