@@ -104,7 +104,8 @@ public class LeaderboardWebApiController : CustomMonoBehaviour
 
     private void DeserializeHighScores(string data)
     {
-        var strings = data.Split(HighScore.ROW_SEPERATOR);
+        // An empty board has no rows, not one empty row.
+        var strings = data.Split(new[] { HighScore.ROW_SEPERATOR }, StringSplitOptions.RemoveEmptyEntries);
 
         for (int i = 0; i < strings.Length; i++)
         {
