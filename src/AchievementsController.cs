@@ -138,11 +138,11 @@ public class AchievementsController : CustomMonoBehaviour
     private void InitializeAchievements()
     {
         //1
-        achievementList.Add(new AchievementInfo(AchievementID.Collect1000Coins, 100.0, 100, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 1000));
+        achievementList.Add(new AchievementInfo(AchievementID.Collect1000Coins, 100.0, 100, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 999));
         //2
-        achievementList.Add(new AchievementInfo(AchievementID.Collect10000Coins, 100.0, 1000, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 10000));
+        achievementList.Add(new AchievementInfo(AchievementID.Collect10000Coins, 100.0, 1000, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 9999));
         //3
-        achievementList.Add(new AchievementInfo(AchievementID.Collect100000Coins, 100.0, 10000, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 100000));
+        achievementList.Add(new AchievementInfo(AchievementID.Collect100000Coins, 100.0, 10000, () => GamePlayObserver.Instance.CoinsCollectedInSession.Value > 99999));
         //4
         achievementList.Add(new AchievementInfo(AchievementID.Collect10000Score, 100.0, 100, () => GamePlayObserver.Instance.Score.Value > 10000.0));
         //5

@@ -53,7 +53,7 @@ public class CoinSpawnerController : DistanceBasedSpawner
             controller.Owner = this;
             // The range allows for the clone's local y and the group's corner points, so no coin
             // lands outside the limits.
-            float spawnY = Random.Range(spawnBottomLimit.transform.position.y + clone.transform.localPosition.y - controller.LeftBottomLocalPoint.y,
+            float spawnY = Random.Range(spawnBottomLimit.transform.position.y - clone.transform.localPosition.y - controller.LeftBottomLocalPoint.y,
                 spawnTopLimit.transform.position.y - (clone.transform.localPosition.y + controller.RightTopLocalPoint.y));
 
             // The controller places the group itself from this y.

@@ -19,7 +19,7 @@ public class CrabColliderController : CustomMonoBehaviour
 		{
 			// The absolute angle from the parent to the damage collider picks the facing and the
 			// attack. An angle of exactly 0 matches no branch, so nothing is triggered.
-			float angle = Mathf.Abs(Extensions.GetAngle(other.transform.position - this.GetComponentInParent<Transform>().position));
+			float angle = Mathf.Abs(Extensions.GetAngle(other.transform.position - this.transform.parent.position));
 
 			// Up to 20 gives a flipped horizontal attack, above 20 up to 90 a flipped vertical
 			// one, above 90 up to 135 an unflipped vertical one, and beyond 135 an unflipped

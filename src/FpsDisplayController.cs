@@ -44,6 +44,7 @@ public class FpsDisplayController : CustomMonoBehaviour
 			else
 			{
 				queue.Dequeue();
+				queue.Enqueue(fpsValue);
 			}
 
 			fpsText = (queue.Average()).ToString("F1");

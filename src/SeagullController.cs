@@ -68,10 +68,11 @@ public class SeagullController : ObstacleController
             //Yaratýldýktan 10 metre sonra diveSpeed hýzýnda suyun altýna inmesi için hesaplamalarýmýzý yapalým.
             var startPos = GamePlayObserver.Instance.DistanceTravelled.Value;
             // Fires once, the first time the travelled distance passes distanceFlyToDive beyond
-            // the spawn point.
+            // the spawn point, unless the bird is recycled before.
             GamePlayObserver.Instance.DistanceTravelled
 	            .Where(value => value - startPos > distanceFlyToDive)
 	            .Take(1)
+	            .TakeUntilDisable(gameObject)
 	            .Subscribe(_ =>
 	            {
 		            // A negative gravity scale pushes against the world gravity. The velocity
