@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: a run (Play, swimming, the world, coins, themes) driven through the host's scenes.
+// A run (Play, swimming, the world, coins, themes) driven through the host's scenes.
 public class RunTests : GameTest
 {
     // Runs host commands, calling look after each frame's Updates; fails on any exception the engine logged.
