@@ -75,9 +75,9 @@ public class CoinSpawnerController : DistanceBasedSpawner
             return;
         }
 
-        float halfCameraWith = CameraHelper.CameraWidth / 2;
+        float halfCameraWidth = CameraHelper.CameraWidth / 2;
         Gizmos.color = Color.green;
-        Gizmos.DrawLine(spawnTopLimit.position - halfCameraWith * Vector3.right, spawnTopLimit.position + halfCameraWith * Vector3.right);
-        Gizmos.DrawLine(spawnBottomLimit.position - halfCameraWith * Vector3.right, spawnBottomLimit.position + halfCameraWith * Vector3.right);
+        Gizmos.DrawLine(spawnTopLimit.position - halfCameraWidth * Vector3.right, spawnTopLimit.position + halfCameraWidth * Vector3.right);
+        Gizmos.DrawLine(spawnBottomLimit.position - halfCameraWidth * Vector3.right, spawnBottomLimit.position + halfCameraWidth * Vector3.right);
     }
 }

@@ -24,7 +24,7 @@ public class LeaderboardWebApiController : CustomMonoBehaviour
 
     public class HighScore
     {
-        public const char ROW_SEPERATOR    = (char)1;
+        public const char ROW_SEPARATOR    = (char)1;
         private const char COLUMN_SEPARATOR = (char)7;
 
         public string Serialized
@@ -105,7 +105,7 @@ public class LeaderboardWebApiController : CustomMonoBehaviour
     private void DeserializeHighScores(string data)
     {
         // An empty board has no rows, not one empty row.
-        var strings = data.Split(new[] { HighScore.ROW_SEPERATOR }, StringSplitOptions.RemoveEmptyEntries);
+        var strings = data.Split(new[] { HighScore.ROW_SEPARATOR }, StringSplitOptions.RemoveEmptyEntries);
 
         for (int i = 0; i < strings.Length; i++)
         {

@@ -101,13 +101,13 @@ public class ShopMenuController : MenuBase
             var playableCharacterInfo = GameManager.Instance.playableCharacterInfos[i];
             // Spawn parents items under the radio panel so its Initialize finds their buttons.
             var characterItemGameObject = characterPanelItemPrefab.Spawn(charactersPanelRadioController.transform);
-            var charatcerPanelItemController = characterItemGameObject.GetComponent<CharacterPanelItemController>();
-            charatcerPanelItemController.Owner = this;
+            var characterPanelItemController = characterItemGameObject.GetComponent<CharacterPanelItemController>();
+            characterPanelItemController.Owner = this;
             // Initialize before assigning info so the costume item holds the owner's filtered list
             // ahead of any Activate call.
-            charatcerPanelItemController.Initialize();
-            charatcerPanelItemController.PlayableCharacterInfo = playableCharacterInfo;
-            CharacterItemList.Add(charatcerPanelItemController);
+            characterPanelItemController.Initialize();
+            characterPanelItemController.PlayableCharacterInfo = playableCharacterInfo;
+            CharacterItemList.Add(characterPanelItemController);
 
             var skinInfoCount = playableCharacterInfo.skinInfos.Count;
             for (int j = 0; j < skinInfoCount; j++)
