@@ -27,7 +27,7 @@ static class Assets
     {
         ("buttonTap", 0.2f), ("achievementUnlocked", 1.5f), ("shopItemBought", 1f), ("crabAttack", 0.5f),
         ("increaseBonusMultiplier", 0.8f), ("playerCoinPickup", 0.3f), ("playerDied", 10f), ("playerGetDamage", 0.5f),
-        ("playerHearthPickup", 0.6f), ("playerWaterBoardDown", 0.8f), ("pufferfishInflate", 0.7f), ("steamShipHorn", 2f)
+        ("playerHeartPickup", 0.6f), ("playerWaterBoardDown", 0.8f), ("pufferfishInflate", 0.7f), ("steamShipHorn", 2f)
     };
 
     public static void Build()

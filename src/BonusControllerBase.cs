@@ -32,7 +32,7 @@ public abstract class BonusControllerBase : CustomMonoBehaviour
 	// A new pickup restarts the countdown.
 	public void RegisterForDeactivation()
 	{
-		deactivationCoroutine.StopCorotine(this);
+		deactivationCoroutine.StopCoroutine(this);
 		deactivationCoroutine = StartCoroutine(RunDelayedCoroutine(duration, () => OnBecomeDeactive()));
 	}
 

@@ -31,7 +31,7 @@ public static class Extensions
         }
     }
 
-    public static void StopCorotine(this Coroutine coroutine, MonoBehaviour owner)
+    public static void StopCoroutine(this Coroutine coroutine, MonoBehaviour owner)
     {
         if (coroutine != null)
         {

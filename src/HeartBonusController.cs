@@ -21,6 +21,6 @@ public class HeartBonusController : BonusControllerBase
 
 	protected override void PlayPickupSound()
 	{
-		SoundFxManager.Instance.PlayPlayerHearthPickup(1);
+		SoundFxManager.Instance.PlayPlayerHeartPickup(1);
 	}
 }

@@ -39,7 +39,7 @@ public class SoundFxManager : CustomMonoBehaviour
     private AudioClip playerGetDamage;
 
     [SerializeField]
-    private AudioClip playerHearthPickup;
+    private AudioClip playerHeartPickup;
 
     [SerializeField]
     private AudioClip playerWaterBoardDown;
@@ -77,7 +77,7 @@ public class SoundFxManager : CustomMonoBehaviour
 
     public void PlayPlayerGetDamage(float volume) => audioSource.PlayOneShot(playerGetDamage, volume);
 
-    public void PlayPlayerHearthPickup(float volume) => audioSource.PlayOneShot(playerHearthPickup, volume);
+    public void PlayPlayerHeartPickup(float volume) => audioSource.PlayOneShot(playerHeartPickup, volume);
 
     public void PlayPlayerWaterBoardDown(float volume) => audioSource.PlayOneShot(playerWaterBoardDown, volume);
 

@@ -244,18 +244,18 @@ public class ThemeController : CustomMonoBehaviour
     {
         foreach (var spriteRenderersInfo in spriteRenderersInfos)
         {
-            spriteRenderersInfo.coroutine.StopCorotine(this);
+            spriteRenderersInfo.coroutine.StopCoroutine(this);
             spriteRenderersInfo.coroutine = StartCoroutine(CrossFadeColorCoroutine(spriteRenderersInfo.spriteRenderers, spriteRenderersInfo.spriteToSwitch, transitionDuration));
         }
     }
 
-    private IEnumerator CrossFadeColorCoroutine(List<SpriteRenderer> spriteRenderers, Sprite spritToSwitch, float duration)
+    private IEnumerator CrossFadeColorCoroutine(List<SpriteRenderer> spriteRenderers, Sprite spriteToSwitch, float duration)
     {
         // A fade stopped halfway leaves both renderers active: the more opaque one fades out.
         var sourceSpriteRenderer = spriteRenderers.Where(x => x.gameObject.activeSelf).OrderByDescending(x => x.color.a).First();
         var targetSpriteRenderer = spriteRenderers.Find(x => x != sourceSpriteRenderer);
         targetSpriteRenderer.gameObject.SetActive(true);
-        targetSpriteRenderer.sprite = spritToSwitch;
+        targetSpriteRenderer.sprite = spriteToSwitch;
         yield return LerpCoroutine(t =>
         {
             sourceSpriteRenderer.color = Color.Lerp(opaqueColor, transparentColor, t);
