@@ -10,7 +10,7 @@ public class HeartBonusController : BonusControllerBase
 	/// </summary>
 	public override bool CheckCollectCondition()
 	{
-		return playerController.PlayerLivesController.Lives.Value < 3;
+		return playerController.PlayerLivesController.Lives.Value < PlayerLivesController.MAX_LIVES;
 	}
 
 	public override void OnBecomeActive()

@@ -10,7 +10,7 @@ public class LoadingSceneIndicatorController : CustomMonoBehaviour
 
         ObjectManager.CreatePoolsAsync(null, () =>
         {
-            SceneManager.LoadScene("MainMenu");
+            SceneManager.LoadScene(GameManager.MAIN_MENU_SCENE);
         });
     }
 

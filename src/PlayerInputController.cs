@@ -19,6 +19,6 @@ public class PlayerInputController : CustomMonoBehaviour {
 	/// Jump holds the button state each frame, true while held, not a single press event.
 	/// </summary>
 	private void Update() {
-		Jump.Value = playerInput.GetButton("Jump");
+		Jump.Value = playerInput.GetButton(ControllerActions.JUMP);
 	}
 }
