@@ -189,7 +189,7 @@ public class GameManager : CustomMonoBehaviour
                     {
                         // Distance grows by speed times frame time; at speed 10 and 60 fps each
                         // frame adds about 0.167, and score grows by that times the multiplier.
-                        float scrollingDistance = (GameSceneController.Instance.FinalSpeed.Value* 1.0f) * 
+                        float scrollingDistance = GameSceneController.Instance.FinalSpeed.Value * 
                             Time.deltaTime;                             
                         GamePlayObserver.Instance.DistanceTravelled.Value += scrollingDistance;
                         GamePlayObserver.Instance.Score.Value += GamePlayObserver.Instance.ScoreMultiplier.Value * scrollingDistance;

@@ -153,7 +153,7 @@ public class PlayableCharacterInfoPanelController : CustomMonoBehaviour
         switch (this.panelState)
         {
             case PanelState.CharacterOwned:
-                titleText.text = ItemController.Name.ToString();
+                titleText.text = ItemController.Name;
                 portraitContainerController.ActivatePortrait(ItemController.PlayableCharacter);
                 // Shows the character wearing its currently equipped skin.
                 portraitContainerController.ActivePortrait.SkeletonGraphic.Skeleton.SetSkin(ItemController.PlayableCharacterInfo.ActiveSkin);
@@ -164,7 +164,7 @@ public class PlayableCharacterInfoPanelController : CustomMonoBehaviour
                 break;
 
             case PanelState.CharacterUnowned:
-                titleText.text = ItemController.Name.ToString();
+                titleText.text = ItemController.Name;
                 portraitContainerController.ActivatePortrait(ItemController.PlayableCharacter);
                 portraitContainerController.ActivePortrait.SkeletonGraphic.Skeleton.SetSkin(ItemController.PlayableCharacterInfo.ActiveSkin);
                 SyncPanelItemActiveSkins();

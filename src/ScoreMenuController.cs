@@ -45,9 +45,8 @@ public class ScoreMenuController : MenuBase
             CloudController.Instance.SavedGameData(GamePlayObserver.Instance.HighScore.Value.ToString());
         }
 
-        // The high score goes to the leaderboard through a string round trip; the result callback
-        // is ignored.
-        SocialPlatformController.Instance.PostingScoretoLeaderboard(long.Parse(GamePlayObserver.Instance.HighScore.Value.ToString()), 
+        // The high score goes to the leaderboard; the result callback is ignored.
+        SocialPlatformController.Instance.PostingScoretoLeaderboard(GamePlayObserver.Instance.HighScore.Value, 
             LeaderboardController.Instance.leaderboardId, (bool success) =>{});
 
         FacebookController.Instance.PostScore(GamePlayObserver.Instance.HighScore.Value);

@@ -63,7 +63,7 @@ public class SeagullController : ObstacleController
 
         // The integer Random.Range leaves out the max, so it returns -1 or 0. The dive is armed on
         // about half of spawns.
-        if ((int)Random.Range(-1, 1) >= 0)
+        if (Random.Range(-1, 1) >= 0)
         {
             //Yaratýldýktan 10 metre sonra diveSpeed hýzýnda suyun altýna inmesi için hesaplamalarýmýzý yapalým.
             var startPos = GamePlayObserver.Instance.DistanceTravelled.Value;
