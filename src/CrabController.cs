@@ -20,7 +20,7 @@ public class CrabController : ObstacleController
         // despawns while out of view.
         float cameraWidthPlusHalfSpriteSize = (CameraHelper.CameraWidth + spriteWorldWidth) / 2f + 0.5f;
 
-        //Teki x noktasýndan çýkacaðý ve giriþ yapacaðý noktalara belirlicez.
+        //Teki x noktasından çıkacağı ve giriş yapacağı noktalara belirlicez.
         destinationX = -1 * cameraWidthPlusHalfSpriteSize;
 
         //Teki spawn edicez

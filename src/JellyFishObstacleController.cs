@@ -2,7 +2,7 @@ using UnityEngine;
 using UniRx;
 
 /// <summary>
-/// RigidBody'sini modifiye ederek scroll kýsmýmýzý çizeceðiz. Teki yukarý doðru hareket edebilsin diye
+/// RigidBody'sini modifiye ederek scroll kısmımızı çizeceğiz. Teki yukarı doğru hareket edebilsin diye
 /// </summary>
 public class JellyFishObstacleController : ObstacleController
 {
@@ -12,8 +12,8 @@ public class JellyFishObstacleController : ObstacleController
     /// </summary>
     private bool speedBoost;
 
-    //SMOOTH HAREKET ETSÝN DÝYE BU HESAPLAMALARI KULLANDIK.
-    float destinationY;//Teki dönüþ için belirlediðimiz kamera koordinatý
+    //SMOOTH HAREKET ETSİN DİYE BU HESAPLAMALARI KULLANDIK.
+    float destinationY;//Teki dönüş için belirlediğimiz kamera koordinatı
     [Space]
     public float speed = 2f;
     public float boostSpeed = 10f;
@@ -44,7 +44,7 @@ public class JellyFishObstacleController : ObstacleController
         var spriteWorldWidth = Mathf.Abs(this.SpriteRenderer.sprite.bounds.size.x * this.transform.localScale.x);
         float cameraWidthPlusHalfSpriteSize = (CameraHelper.CameraWidth + spriteWorldWidth) / 2f + 0.5f;
 
-        //Teki x noktasýndan çýkacaðý ve giriþ yapacaðý noktalara belirlicez.
+        //Teki x noktasından çıkacağı ve giriş yapacağı noktalara belirlicez.
         destinationX = -1 * cameraWidthPlusHalfSpriteSize;
 
         //Silme
@@ -57,7 +57,7 @@ public class JellyFishObstacleController : ObstacleController
         // The cap keeps the whole sprite below the surface line. If that object has since been
         // destroyed, the cap becomes y 0.
         topLimitY = waterSurfaceLine ? waterSurfaceLine.position.y - spriteWorldHeight / 2f : 0f;
-        //Yüzeyin en fazla ne kadar üstüne çýkacaðýný belirlemek için bir limit tanýmlýyoruz.
+        //Yüzeyin en fazla ne kadar üstüne çıkacağını belirlemek için bir limit tanımlıyoruz.
 
         //Teki spawn edicez
         this.transform.localPosition = new Vector3(cameraWidthPlusHalfSpriteSize + (cameraWidthPlusHalfSpriteSize / 1.5f), this.body.position.y);

@@ -67,7 +67,7 @@ public class ObstacleController : ScrollableBase
         // that is 6.5: it spawns at x 6.5 and is removed at -6.5.
         float cameraWidthPlusHalfSpriteSize = (CameraHelper.CameraWidth + spriteWorldWidth) / 2f + 0.5f;
 
-        //Teki x noktasýndan çýkacaðý ve giriþ yapacaðý noktalara belirlicez.
+        //Teki x noktasından çıkacağı ve giriş yapacağı noktalara belirlicez.
         destinationX = -1 * cameraWidthPlusHalfSpriteSize;
 
         //Teki spawn edicez

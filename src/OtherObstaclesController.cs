@@ -4,7 +4,7 @@ public class OtherObstaclesController : ObstacleController
 {
 	public override void Initialize(float bottomSpawnPointY, float spawnSafetyOffsetX)
 	{
-        //Spawn noktasýnýn 3 de birini kadar SpriteRenderer'ýn height'ýn offset veriyoruz. Böylece Teki spawn noktasýnýn üzerinde oluyor ve biraz gözükduktan sonra smooth bir hareket yapýyor.
+        //Spawn noktasının 3 de birini kadar SpriteRenderer'ın height'ın offset veriyoruz. Böylece Teki spawn noktasının üzerinde oluyor ve biraz gözükduktan sonra smooth bir hareket yapıyor.
 		var spriteWorldHeight = this.SpriteRenderer.bounds.size.y;
 		// The offset is a third of the height, not the base half. With a height of 3 the centre
 		// sits 1 above the point and the bottom edge 0.5 below it.

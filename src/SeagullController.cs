@@ -65,7 +65,7 @@ public class SeagullController : ObstacleController
         // about half of spawns.
         if (Random.Range(-1, 1) >= 0)
         {
-            //Yaratýldýktan 10 metre sonra diveSpeed hýzýnda suyun altýna inmesi için hesaplamalarýmýzý yapalým.
+            //Yaratıldıktan 10 metre sonra diveSpeed hızında suyun altına inmesi için hesaplamalarımızı yapalım.
             var startPos = GamePlayObserver.Instance.DistanceTravelled.Value;
             // Fires once, the first time the travelled distance passes distanceFlyToDive beyond
             // the spawn point, unless the bird is recycled before.
@@ -81,7 +81,7 @@ public class SeagullController : ObstacleController
 		            body.velocity = new Vector2(body.velocity.x, -1f * diveSpeed * Random.Range(0.8f, 1f));
 	            });
 
-            //Yine burada küçük hýz farklarý yaratýmýzý yapýyoruz böylece dive hareketleri daha doðal görünüyor.
+            //Yine burada küçük hız farkları yaratımızı yapıyoruz böylece dive hareketleri daha doğal görünüyor.
 
         }
     }
