@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Spine.Unity;
-using static B;
+using static Build;
 
 // What the project keeps as asset files: prefabs, the pool list, the themes, the characters with
 // their skins, sound clips. Sprites and clips are blank placeholders of a size or a length.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using static B;
+using static Build;
 
 // The scene "Game": the sea and every spawner of the world, all scrolling under a fixed camera
 // whose view is 19.2 x 10.8 around the origin.

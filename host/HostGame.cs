@@ -41,8 +41,8 @@ public static class HostGame
                 Engine.Run(s);
                 return "";
             case "tap": return Tap(arg);
-            case "hold": Rewired.ReInput.SetButton("Jump", true); return "";
-            case "release": Rewired.ReInput.SetButton("Jump", false); return "";
+            case "hold": Rewired.ReInput.SetButton(ControllerActions.JUMP, true); return "";
+            case "release": Rewired.ReInput.SetButton(ControllerActions.JUMP, false); return "";
             case "screen": return Screen();
             case "quit": Engine.Quit(); HasQuit = true; return "";
             default: return "unknown command: " + parts[0];

@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using static B;
+using static Build;
 
 // The scenes "Initializer", "LoadingScene" and "MainMenu" as their scene files would hold them.
 static partial class Scenes
@@ -131,9 +131,8 @@ static partial class Scenes
             foreach (Menu menu in Enum.GetValues(typeof(Menu)))
             {
                 if (menu == Menu.None) continue;
-                var m = menu;
-                rules.Add(("Activate" + m + "Menu", _ => Show(menus[m])));
-                rules.Add(("Deactivate" + m + "Menu", _ => Hide(menus[m])));
+                rules.Add(("Activate" + menu + "Menu", _ => Show(menus[menu])));
+                rules.Add(("Deactivate" + menu + "Menu", _ => Hide(menus[menu])));
             }
             return rules.ToArray();
         }

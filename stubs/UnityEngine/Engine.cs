@@ -179,7 +179,7 @@ namespace UnityEngine
             b.Sync(g.activeInHierarchy);
         }
 
-        internal sealed class Handler { public MethodInfo mi; public bool arg; }
+        internal sealed class Handler { public MethodInfo mi; public bool hasParameter; }
         static readonly Dictionary<(Type, string), Handler> methods = new Dictionary<(Type, string), Handler>();
         static readonly Dictionary<Type, Handler[]> messages = new Dictionary<Type, Handler[]>();
         static readonly string[] msgNames = Enum.GetNames(typeof(Msg));
@@ -189,7 +189,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name), out var h)) return h;
             for (var t = type; h == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var x in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (x.Name == name && x.GetParameters().Length <= 1) { h = new Handler { mi = x, arg = x.GetParameters().Length == 1 }; break; }
+                    if (x.Name == name && x.GetParameters().Length <= 1) { h = new Handler { mi = x, hasParameter = x.GetParameters().Length == 1 }; break; }
             return methods[(type, name)] = h;
         }
 
@@ -205,7 +205,7 @@ namespace UnityEngine
             if (h == null) return false;
             try
             {
-                var r = h.mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, h.arg ? new[] { arg } : null, null);
+                var r = h.mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, h.hasParameter ? new[] { arg } : null, null);
                 if (r is IEnumerator e) m.StartCoroutine(e);
             }
             catch (Exception e) { Debug.LogException(e); }
