@@ -15,7 +15,7 @@ public class AchievementAndLeaderboardTests : GameTest
     // Lines in the Social stand-in's own format, written before the game boots on this data folder.
     void WriteSocial(params string[] lines) => File.WriteAllLines(Path.Combine(DataDir, "Social.txt"), lines);
     static string ScoreLine(string id, string name, long value) => $"score\tHighScores\t{id}\t{name}\t{value}\t{600000000000000000L + value}";
-    static string Done(string id, double progress = 100) => $"achievement\t{id}\t{progress}";
+    static string AchievementLine(string id, double progress = 100) => $"achievement\t{id}\t{progress}";
 
     static bool Completed(string id)
     {
@@ -64,7 +64,7 @@ public class AchievementAndLeaderboardTests : GameTest
     [Fact]
     public void GoalsCompletedOnThePlatformAreMarkedAndNeverPayWhileTheOthersStillDo()
     {
-        WriteSocial(Done(Id.Collect1000Coins), Done(Id.Collect10000Score, 50));
+        WriteSocial(AchievementLine(Id.Collect1000Coins), AchievementLine(Id.Collect10000Score, 50));
         Boot();
         Run("tap AchievementsButton", "wait 1");
         Assert.Contains("AchievementSlot: 1,000 Coins Collect 1,000 coins in one run (highlighted)", Lines("AchievementSlot:"));
